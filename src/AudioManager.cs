@@ -1,0 +1,38 @@
+using UnityEngine;
+
+public class AudioManager : MonoBehaviour
+{
+
+    private static AudioManager _instance;
+
+    public static AudioManager Instance { get { return _instance; } }
+
+    public GameObject soundEmitter;
+
+    public AudioClip[] wallRestored;
+    public AudioClip[] playerDash;
+
+
+    private void Awake()
+    {
+        // Only one manager is expected; a second one logs and destroys its GameObject.
+        if (_instance != null)
+        { Debug.LogError("There is already another audio manager in the scene! Destroying self"); Destroy(gameObject); }
+        _instance = this;
+    }
+
+    public void PlaceSoundOn(Transform target, AudioClip[] choices)
+    {
+
+        GameObject temp = Instantiate(soundEmitter);
+        // Parented at zero offset so the sound follows the target; choices must hold at least one
+        // clip.
+        temp.transform.parent = target;
+        temp.transform.localPosition = Vector3.zero;
+        AudioSource ass = temp.GetComponent<AudioSource>();
+
+        ass.clip = choices[Random.Range(0, choices.Length)];
+        ass.Play();
+
+    }
+}
