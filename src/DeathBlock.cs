@@ -16,7 +16,7 @@ public class DeathBlock : MonoBehaviour
         // Keeps the 90-degree tilt and turns the heading by a random 0 to 3 quarter turns, since
         // the int overload of Random.Range excludes 4.
         transform.eulerAngles = new Vector3(90 , transform.eulerAngles.y + 90f * (Mathf.Floor(Random.Range(0, 4)))  , 0);
-        transform.position = UIScaler.FindSpaceInBounds(fromInside: true, topOfEnemy: true);
+        transform.position = UIScaler.FindSpaceInBounds(avoidPlayer: true, extraLarge: true);
         transform.position = new Vector3(transform.position.x, 0.1f, transform.position.z );
 
         // Reverse mode starts near 1 and counts down at 1.9 × 1.3 = 2.47 per second, so the Y

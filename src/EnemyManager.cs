@@ -78,7 +78,7 @@ public class EnemyManager : MonoBehaviour
         for(int i = 0; i < SpawnCountFor(currentLevel) ; i++)
         {
             lastSpawned = PoolManager.GetEnemy();
-            lastSpawned.Respawn(level:0);
+            lastSpawned.Respawn(dof:0);
 
             enemiesAlive++;
         }

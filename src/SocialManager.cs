@@ -70,12 +70,32 @@ public class SocialManager {
 		});
 	}
 
-	public void GetAchievement(Achievement a) {  }
+	public void GetAchievement(Achievement a) {
+		if (loggedIn)
+			Social.ReportProgress(a.ToString(), 100, (bool success) => { });
+	}
 
-	public void OpenLeaderboard() {  }
+	public void OpenLeaderboard() {
+		if (loggedIn)
+			Social.ShowLeaderboardUI();
+		else {
+			doAfterLogin = OpenLeaderboard;
+			Login();
+		}
+	}
 
-	public void OpenAchievements() {  }
+	public void OpenAchievements() {
+		if (loggedIn)
+			Social.ShowAchievementsUI();
+		else {
+			doAfterLogin = OpenAchievements;
+			Login();
+		}
+	}
 
-	public void SubmitToLeaderboard(Leaderboard l, int score) {  }
+	public void SubmitToLeaderboard(Leaderboard l, int score) {
+		if (loggedIn)
+			Social.ReportScore(score, l.ToString(), (bool success) => { });
+	}
 	#endregion
 }
