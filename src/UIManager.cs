@@ -75,9 +75,6 @@ public class UIManager : MonoBehaviour {
                 // Drains at 1/3 per second, so once below 1 the prompt pulse repeats every 3
                 // seconds.
                 promptDelay -= (Time.deltaTime/3);                
-                // Because begun is set while waiting, the start shake below fires only when
-                // started is already true on the first live frame.
-                begun = true;
 
                 if (promptDelay < 1)
                 {
