@@ -140,6 +140,7 @@ public static class Scene {
 		ui.socialManagerInterface = social;
 
 		GameObject arrow = new GameObject("Arrow");
+		arrow.transform.position = new Vector3(0, 0, -4);
 		arrow.AddComponent<Renderer>().sharedMaterial = foreground;
 		arrow.AddComponent<TrackOffscreen>().toTrack = player.transform;
 

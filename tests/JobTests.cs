@@ -107,4 +107,135 @@ public class JobTests : Play {
 		Run("wait 0.3");
 		Assert.True(Player == null || Player.transform.position.z > top.transform.position.z);
 	}
+
+	[Fact]
+	public void AClearedWaveRepairsAWallShowsTheLevelAndSpawnsTheNextOnceThePlayerStandsStill() {
+		Place();
+		Wall top = FindAll<Wall>().OrderBy(w => w.transform.position.z).Last();
+		Run("click 360 1100");
+		Run("wait 0.5");
+		Assert.True(top.transform.position.y < 0);
+		int shown = int.Parse(Shown("timer"));
+		Run("click 360 10");
+		foreach (Squishy s in FindAll<Squishy>()) s.Kill();
+		Run("wait 0.1");
+		Assert.Equal(0f, top.transform.position.y, 3);
+		Assert.Contains("sound: wall_restored", Said);
+		Assert.Equal("Level 2", Shown("level"));
+		Assert.True(int.Parse(Shown("timer")) > shown);
+		Assert.Equal(2f, Squishy.speed);
+		Assert.Equal(-1.2f, DeathBlock.speed, 3);
+		Assert.True(Player.isMoving());
+		Assert.Equal(0, EnemyManager.enemiesAlive);
+		Run("wait 1");
+		Assert.Equal(5, FindAll<Squishy>().Length);
+	}
+
+	[Fact]
+	public void FromLevelFourASawMovesTurnsAtWallsAndPopsThePlayer() {
+		for (int level = 1; level < 3; level++) ClearWave();
+		Assert.Empty(FindAll<DeathBlock>());
+		ClearWave();
+		DeathBlock saw = Find<DeathBlock>();
+		Assert.NotNull(saw);
+		saw.transform.position = new Vector3(0, 0.1f, -3);
+		saw.transform.eulerAngles = new Vector3(90, 0, 0);
+		Run("wait 0.5");
+		Assert.NotEqual(-3f, saw.transform.position.z, 2);
+		saw.transform.position = new Vector3(UIScaler.rightRect.x - 0.2f, 0.1f, -3);
+		Run("wait 0.1");
+		Assert.NotEqual(0f, saw.transform.eulerAngles.y, 1);
+		saw.transform.position = Player.transform.position;
+		Run("wait 0.2");
+		Assert.Null(Player);
+		Assert.False(Find<Grayscale>().enabled);
+		Run("wait 1");
+		Assert.True(Find<Grayscale>().enabled);
+		Assert.Equal("you got popped.", Shown("deathReason"));
+	}
+
+	[Fact]
+	public void AGlowingEnemyMakesThePlayerInvincibleAgainstSawsAndWalls() {
+		for (int level = 1; level < 5; level++) ClearWave();
+		PowerUp glow = Find<PowerUp>();
+		Assert.NotNull(glow);
+		Color before = glow.GetComponent<Renderer>().material.color;
+		Run("wait 0.1");
+		Assert.NotEqual(before, glow.GetComponent<Renderer>().material.color);
+		DeathBlock saw = Find<DeathBlock>();
+		saw.transform.position = new Vector3(UIScaler.rightRect.x - 0.5f, 0.1f, UIScaler.bottomRect.z + 0.5f);
+		Place();
+		glow.transform.parent.position = new Vector3(0, 0, 2);
+		Run("click 360 1100");
+		Run("wait 0.5");
+		Assert.True(Player.Invincible);
+		Assert.Contains("sound: powerup", Said);
+		Wall bottom = FindAll<Wall>().OrderBy(w => w.transform.position.z).First();
+		saw.transform.position = new Vector3(0, 0.1f, 0);
+		Run("click 360 10");
+		Run("wait 0.5");
+		Assert.NotNull(Player);
+		Assert.False(saw.gameObject.activeSelf);
+		Assert.Contains("sound: pop", Said);
+		Assert.Equal(0f, bottom.transform.position.y, 3);
+		Run("wait 2");
+		Assert.False(Player.Invincible);
+		Assert.Contains("sound: powerup_over", Said);
+	}
+
+	[Fact]
+	public void TheCountdownTicksAtThreeTwoOneAndRunsOutAtFourTenths() {
+		Place();
+		Run("click 360 1100");
+		Run("wait 10");
+		Assert.Equal("5", Shown("timer"));
+		Assert.DoesNotContain("sound: tick", Said);
+		Run("wait 4.3");
+		Assert.NotNull(Player);
+		Run("wait 0.3");
+		Assert.Null(Player);
+		Assert.Equal(3, Said.Split("sound: tick").Length - 1);
+		Run("wait 1");
+		Assert.Equal("you ran out of time.", Shown("deathReason"));
+	}
+
+	[Fact]
+	public void LeavingThroughABrokenWallKillsThePlayerAtOnce() {
+		Place();
+		FlyAway();
+		Assert.Null(Player);
+		Assert.True(Find<Grayscale>().enabled);
+		Run("wait 1");
+		Assert.Equal("you flew away.", Shown("deathReason"));
+	}
+
+	[Fact]
+	public void GameOverShowsItsPartsInStagesATapSkipsAndTheNextReloads() {
+		Place();
+		FlyAway();
+		UIManager ui = Find<UIManager>();
+		Text[] texts = FindAll<Text>();
+		Text Part(string name) { return texts.Single(t => t.gameObject.name == name); }
+		Assert.False(Part("credits").enabled);
+		Assert.False(ui.leaderboard.interactable);
+		Run("wait 0.3");
+		Assert.True(Part("killCount").enabled && Part("heading").enabled);
+		Assert.False(Part("again").enabled);
+		Run("wait 1.2");
+		Assert.True(Part("again").enabled && Part("best").enabled && Part("enemyCount").enabled && ui.enemyIcon.enabled);
+		Assert.True(ui.leaderboard.interactable && ui.achievement.interactable);
+		Assert.False(Part("timer").enabled);
+		Restart();
+		Place();
+		FlyAway();
+		ui = Find<UIManager>();
+		Run("click 360 640");
+		Assert.True(FindAll<Text>().Single(t => t.gameObject.name == "credits").enabled);
+		Run("click 360 640");
+		Assert.NotEqual(ui, Find<UIManager>());
+		Assert.NotNull(Player);
+		Run("wait 4");
+		Assert.Equal(0f, FindAll<Text>().Single(t => t.gameObject.name == "click").color.a);
+		Assert.NotEqual("15", Shown("timer"));
+	}
 }

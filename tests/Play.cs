@@ -16,11 +16,15 @@ public class Play : IDisposable {
 
 	public Play() {
 		Environment.SetEnvironmentVariable("PLAYERPREFS", Path.GetTempFileName());
-		// What a restart of the program resets.
-		UIManager.started = false;
-		typeof(SocialManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		Social.refuseSignIn = false;
 		Console.SetOut(output);
+		Restart();
+	}
+
+	/// <summary>Builds the scene again as a new start of the program does, keeping PlayerPrefs.</summary>
+	protected static void Restart() {
+		UIManager.started = false;
+		typeof(SocialManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		Engine.Load(Scene.Build);
 		Run("wait 0.1");
 	}
@@ -52,6 +56,18 @@ public class Play : IDisposable {
 	protected static void ClearWave() {
 		foreach (Squishy s in FindAll<Squishy>()) s.Kill();
 		Run("wait 1");
+	}
+
+	/// <summary>Dashes up, breaks the top wall with a two-dash slam once the start's shake is over, then
+	/// dashes out through it.</summary>
+	protected static void FlyAway() {
+		Run("click 360 1270");
+		Run("wait 0.3");
+		Run("click 360 10");
+		Run("click 360 1270");
+		Run("wait 1");
+		Run("click 360 1270");
+		Run("wait 0.4");
 	}
 
 	protected string Said { get { return output.ToString(); } }
