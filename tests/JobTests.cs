@@ -1,3 +1,4 @@
+using System.Diagnostics;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -237,5 +238,70 @@ public class JobTests : Play {
 		Run("wait 4");
 		Assert.Equal(0f, FindAll<Text>().Single(t => t.gameObject.name == "click").color.a);
 		Assert.NotEqual("15", Shown("timer"));
+	}
+
+	[Fact]
+	public void TheBestScoreAndGemTotalSurviveARestartOfTheProgram() {
+		ClearWave();
+		FindAll<Squishy>()[0].Kill();
+		Place();
+		FlyAway();
+		Run("wait 2");
+		Assert.Equal("best: 5", Shown("best"));
+		Process game = Process.Start(new ProcessStartInfo("dotnet", typeof(Program).Assembly.Location) { RedirectStandardInput = true, RedirectStandardOutput = true });
+		game.StandardInput.Write("click 360 1270\nwait 0.3\nclick 360 10\nclick 360 1270\nwait 1\nclick 360 1270\nwait 2\nlook\n");
+		game.StandardInput.Close();
+		string shown = game.StandardOutput.ReadToEnd();
+		game.WaitForExit();
+		Assert.Contains("text best: best: 5 ", shown);
+		Assert.True(int.Parse(shown.Split("text enemyCount: ")[1].Split(' ')[0]) >= 5);
+	}
+
+	[Fact]
+	public void PlayGamesSignsInTakesEachScoreAndShowsItsScreensWithoutARestart() {
+		Assert.Contains("social: signed in", Said);
+		Assert.Equal(1, PlayerPrefs.GetInt("Social"));
+		Place();
+		FlyAway();
+		Assert.Contains("social: score 0 on BEST_SCORE", Said);
+		Run("wait 2");
+		UIManager ui = Find<UIManager>();
+		Run("press leaderboard");
+		Assert.Contains("social: leaderboard shown", Said);
+		Run("press achievement");
+		Assert.Contains("social: achievements shown", Said);
+		Assert.Equal(ui, Find<UIManager>());
+	}
+
+	[Fact]
+	public void EffectsRemoveThemselvesSwitchClipsFlyOffTurnRoundAndTrack() {
+		GameObject emitter = Object.Instantiate(Resources.Load("SoundEmitter") as GameObject);
+		emitter.GetComponent<DestroyAfterOneSec>().ExtendSecond();
+		GameObject plain = Object.Instantiate(Resources.Load("SoundEmitter") as GameObject);
+		Run("wait 1.4");
+		Assert.NotNull(plain);
+		Run("wait 0.2");
+		Assert.True(plain == null);
+		Assert.NotNull(emitter);
+		Run("wait 1");
+		Assert.True(emitter == null);
+		for (int i = 0; i < 20; i++) PoolManager.SpawnParticles(Vector3.zero);
+		Assert.Contains("sound: squish1", Said);
+		Assert.Contains("sound: squish2", Said);
+		Squishy enemy = Place(new Vector3(UIScaler.rightRect.x, 0, 0))[0];
+		Run("wait 0.1");
+		Assert.NotEqual(enemy.transform.parent.eulerAngles, enemy.transform.eulerAngles);
+		Place();
+		Run("click 700 640");
+		Run("wait 0.2");
+		FlyingWall fragment = Find<FlyingWall>();
+		Vector3 start = fragment.transform.position;
+		Run("wait 0.1");
+		Assert.NotEqual(start, fragment.transform.position);
+		Run("wait 0.5");
+		Assert.True(fragment == null);
+		Transform arrow = Find<TrackOffscreen>().transform;
+		Vector3 toPlayer = (Player.transform.position - arrow.position).normalized;
+		Assert.True(Vector3.Distance(arrow.rotation * Vector3.up, toPlayer) < 0.01f);
 	}
 }
