@@ -139,6 +139,7 @@ public class JobTests : Play {
 		ClearWave();
 		DeathBlock saw = Find<DeathBlock>();
 		Assert.NotNull(saw);
+		Place();
 		saw.transform.position = new Vector3(0, 0.1f, -3);
 		saw.transform.eulerAngles = new Vector3(90, 0, 0);
 		Run("wait 0.5");
@@ -288,9 +289,12 @@ public class JobTests : Play {
 		for (int i = 0; i < 20; i++) PoolManager.SpawnParticles(Vector3.zero);
 		Assert.Contains("sound: squish1", Said);
 		Assert.Contains("sound: squish2", Said);
-		Squishy enemy = Place(new Vector3(UIScaler.rightRect.x, 0, 0))[0];
-		Run("wait 0.1");
-		Assert.NotEqual(enemy.transform.parent.eulerAngles, enemy.transform.eulerAngles);
+		Squishy enemy = FindAll<Squishy>()[0];
+		float Turn() { return enemy.transform.eulerAngles.y - enemy.transform.parent.eulerAngles.y; }
+		float before = Turn();
+		Place(new Vector3(UIScaler.rightRect.x, 0, 0));
+		Run("wait 0.02");
+		Assert.InRange(Mathf.Abs((Turn() - before) % 360), 179, 181);
 		Place();
 		Run("click 700 640");
 		Run("wait 0.2");
