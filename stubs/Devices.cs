@@ -14,7 +14,7 @@ namespace UnityEngine {
 
 	// Orthographic: the view is 2 * orthographicSize high and as wide as the screen's aspect makes it.
 	public class Camera : Behaviour {
-		public float orthographicSize = 5;
+		internal float orthographicSize = 5;
 		public Color backgroundColor;
 		public static Camera main { get { return FindObjectsOfType<Camera>().FirstOrDefault(c => c.CompareTag("MainCamera")); } }
 		Vector3 View { get { return new Vector3(2 * orthographicSize * Screen.width / Screen.height, 2 * orthographicSize, 1); } }
@@ -124,7 +124,10 @@ namespace UnityEngine {
 		public static int GetInt(string key, int defaultValue = 0) { return Values.TryGetValue(key, out int v) ? v : defaultValue; }
 		public static void SetInt(string key, int value) { Values[key] = value; }
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static void Save() { File.WriteAllLines(file ?? "playerprefs.txt", Values.Select(p => p.Key + "=" + p.Value)); }
+		public static void Save() {
+			string[] lines = Values.Select(p => p.Key + "=" + p.Value).ToArray();
+			File.WriteAllLines(file, lines);
+		}
 	}
 
 	public struct Rect {
@@ -144,7 +147,7 @@ namespace UnityEngine.UI {
 
 	public class Text : Graphic {
 		public string text = "";
-		public int fontSize = 40;
+		internal int fontSize = 40;
 		public float preferredWidth { get { return text.Length * fontSize / 2f; } }
 	}
 

@@ -31,7 +31,7 @@ namespace UnityEngine {
 	public class GameObject : Object {
 		internal List<Component> components = new List<Component>();
 		internal bool prefab;
-		public bool activeSelf = true;
+		public bool activeSelf { get; internal set; } = true;
 		public string tag = "Untagged";
 		public Transform transform;
 
@@ -44,7 +44,7 @@ namespace UnityEngine {
 		}
 
 		public bool active { get { return activeSelf; } }
-		public bool activeInHierarchy { get { return activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
+		internal bool activeInHierarchy { get { return activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 		internal bool inScene { get { return !destroyed && !(transform.parent == null ? prefab : !transform.parent.gameObject.inScene); } }
 
 		internal Component Attach(Component c) {
@@ -89,7 +89,7 @@ namespace UnityEngine {
 
 	public class Behaviour : Component {
 		public bool enabled = true;
-		public bool isActiveAndEnabled { get { return enabled && gameObject.inScene && gameObject.activeInHierarchy; } }
+		internal bool isActiveAndEnabled { get { return enabled && gameObject.inScene && gameObject.activeInHierarchy; } }
 	}
 
 	public class MonoBehaviour : Behaviour {

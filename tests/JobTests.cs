@@ -280,10 +280,10 @@ public class JobTests : Play {
 		emitter.GetComponent<DestroyAfterOneSec>().ExtendSecond();
 		GameObject plain = Object.Instantiate(Resources.Load("SoundEmitter") as GameObject);
 		Run("wait 1.4");
-		Assert.NotNull(plain);
+		Assert.True(plain != null);
 		Run("wait 0.2");
 		Assert.True(plain == null);
-		Assert.NotNull(emitter);
+		Assert.True(emitter != null);
 		Run("wait 1");
 		Assert.True(emitter == null);
 		for (int i = 0; i < 20; i++) PoolManager.SpawnParticles(Vector3.zero);
