@@ -20,7 +20,7 @@ public class JobTests : Play {
 		Assert.All(enemies, e => Assert.InRange(e.transform.position.x, UIScaler.leftRect.x, UIScaler.rightRect.x));
 		Assert.All(enemies, e => Assert.InRange(e.transform.position.z, UIScaler.bottomRect.z, UIScaler.topRect.z));
 		float tilt = enemies[0].transform.parent.eulerAngles.y;
-		Text prompt = FindAll<Text>().Single(t => t.gameObject.name == "click");
+		Text prompt = Label("click");
 		float[] alphas = Enumerable.Range(0, 40).Select(i => { Run("wait 0.1"); return prompt.color.a; }).ToArray();
 		Assert.NotEqual(tilt, enemies[0].transform.parent.eulerAngles.y);
 		Assert.True(alphas.Max() > 0.3f && alphas.Distinct().Count() > 5);
@@ -73,7 +73,7 @@ public class JobTests : Play {
 		Assert.False(enemies[0].gameObject.activeSelf);
 		Assert.Equal(PoolManager.GetPoolTransform(), enemies[0].transform.parent.parent);
 		Assert.Contains("sound: squish", Said);
-		Wall top = FindAll<Wall>().OrderBy(w => w.transform.position.z).Last();
+		Wall top = Walls.Last();
 		float sunk = top.transform.position.y;
 		Place(new Vector3(0, 0, 1), new Vector3(0, 0, -1), new Vector3(0, 0, -2));
 		Run("click 360 10");
@@ -87,7 +87,7 @@ public class JobTests : Play {
 	[Fact]
 	public void AWallStopsTheDashTakesTheChainedDamageAndBreaks() {
 		Place();
-		Wall top = FindAll<Wall>().OrderBy(w => w.transform.position.z).Last();
+		Wall top = Walls.Last();
 		Color fresh = top.GetComponent<Renderer>().material.color;
 		Run("click 360 1100");
 		Run("wait 0.3");
@@ -112,7 +112,7 @@ public class JobTests : Play {
 	[Fact]
 	public void AClearedWaveRepairsAWallShowsTheLevelAndSpawnsTheNextOnceThePlayerStandsStill() {
 		Place();
-		Wall top = FindAll<Wall>().OrderBy(w => w.transform.position.z).Last();
+		Wall top = Walls.Last();
 		Run("click 360 1100");
 		Run("wait 0.5");
 		Assert.True(top.transform.position.y < 0);
@@ -172,7 +172,7 @@ public class JobTests : Play {
 		Run("wait 0.5");
 		Assert.True(Player.Invincible);
 		Assert.Contains("sound: powerup", Said);
-		Wall bottom = FindAll<Wall>().OrderBy(w => w.transform.position.z).First();
+		Wall bottom = Walls.First();
 		saw.transform.position = new Vector3(0, 0.1f, 0);
 		Run("click 360 10");
 		Run("wait 0.5");
@@ -216,28 +216,26 @@ public class JobTests : Play {
 		Place();
 		FlyAway();
 		UIManager ui = Find<UIManager>();
-		Text[] texts = FindAll<Text>();
-		Text Part(string name) { return texts.Single(t => t.gameObject.name == name); }
-		Assert.False(Part("credits").enabled);
+		Assert.False(Label("credits").enabled);
 		Assert.False(ui.leaderboard.interactable);
 		Run("wait 0.3");
-		Assert.True(Part("killCount").enabled && Part("heading").enabled);
-		Assert.False(Part("again").enabled);
+		Assert.True(Label("killCount").enabled && Label("heading").enabled);
+		Assert.False(Label("again").enabled);
 		Run("wait 1.2");
-		Assert.True(Part("again").enabled && Part("best").enabled && Part("enemyCount").enabled && ui.enemyIcon.enabled);
+		Assert.True(Label("again").enabled && Label("best").enabled && Label("enemyCount").enabled && ui.enemyIcon.enabled);
 		Assert.True(ui.leaderboard.interactable && ui.achievement.interactable);
-		Assert.False(Part("timer").enabled);
+		Assert.False(Label("timer").enabled);
 		Restart();
 		Place();
 		FlyAway();
 		ui = Find<UIManager>();
 		Run("click 360 640");
-		Assert.True(FindAll<Text>().Single(t => t.gameObject.name == "credits").enabled);
+		Assert.True(Label("credits").enabled);
 		Run("click 360 640");
 		Assert.NotEqual(ui, Find<UIManager>());
 		Assert.NotNull(Player);
 		Run("wait 4");
-		Assert.Equal(0f, FindAll<Text>().Single(t => t.gameObject.name == "click").color.a);
+		Assert.Equal(0f, Label("click").color.a);
 		Assert.NotEqual("15", Shown("timer"));
 	}
 

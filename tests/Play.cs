@@ -71,7 +71,11 @@ public class Play : IDisposable {
 	}
 
 	protected string Said { get { return output.ToString(); } }
-	protected static string Shown(string name) {
-		return FindAll<UnityEngine.UI.Text>().Single(t => t.gameObject.name == name).text;
+	protected static UnityEngine.UI.Text Label(string name) {
+		return FindAll<UnityEngine.UI.Text>().Single(t => t.gameObject.name == name);
 	}
+	protected static string Shown(string name) { return Label(name).text; }
+
+	/// <summary>The four walls, from the bottom one to the top one.</summary>
+	protected static Wall[] Walls { get { return FindAll<Wall>().OrderBy(w => w.transform.position.z).ToArray(); } }
 }

@@ -45,7 +45,7 @@ public class RuleTests : Play {
 
 	[Fact]
 	public void WallsTakeDamageBreakAtTwoSlamAtOnceAndHealOnlyWhenBrokenUnlessForced() {
-		Wall wall = FindAll<Wall>().OrderBy(w => w.transform.position.z).Last();
+		Wall wall = Walls.Last();
 		Collider collider = wall.GetComponent<Collider>();
 		wall.Damage(1);
 		Assert.Equal(-0.04f, wall.transform.position.y, 3);
