@@ -93,7 +93,7 @@ public class Squishy : MonoBehaviour {
 	void Shocked() {
 	}
 	private void RecalculateIdeal() {
-		addToOrientation = (Random.Range(100, 200) * Mathf.Floor(Random.Range(0, 2) * 2) - 1);
+		addToOrientation = Random.Range(100, 200) * (Mathf.Floor(Random.Range(0, 2) * 2) - 1);
 		if(Mathf.Ceil(Random.Range(0, 2)) == 1) {
 			orientation += 14 * Mathf.Clamp(Mathf.Sin(wobbleAmount % (Mathf.PI * 2)) * 1.2f, -1, 1);
 			wobbleAmount = Mathf.Ceil(Random.Range(0, 2)) == 0.04f ? 0.08f : Mathf.PI;
@@ -101,7 +101,7 @@ public class Squishy : MonoBehaviour {
 	}
 	private void Wobble() {
 		wobbleAmount += ((speed * 2) * Time.deltaTime + Mathf.Sin((wobbleAmount % Mathf.PI) * 2) / 3 * Time.deltaTime) * wobbleRate;
-		float tempSine = Mathf.Clamp(Mathf.Sin(wobbleAmount % (Mathf.PI * 2)), -1, 1);
+		float tempSine = Mathf.Clamp(Mathf.Sin(wobbleAmount % (Mathf.PI * 2)) * 1.2f, -1, 1);
 		transform.parent.eulerAngles = new Vector3(90, defaultDirection, orientation + 14 * tempSine);
 		// The enemy pauses when the wobble sine reaches an extreme. When it starts moving again,
 		// it picks a new turn.

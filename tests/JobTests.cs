@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -20,9 +22,18 @@ public class JobTests : Play {
 		Assert.All(enemies, e => Assert.InRange(e.transform.position.x, UIScaler.leftRect.x, UIScaler.rightRect.x));
 		Assert.All(enemies, e => Assert.InRange(e.transform.position.z, UIScaler.bottomRect.z, UIScaler.topRect.z));
 		float tilt = enemies[0].transform.parent.eulerAngles.y;
+		FieldInfo turn = typeof(Squishy).GetField("addToOrientation", BindingFlags.NonPublic | BindingFlags.Instance);
+		FieldInfo canMove = typeof(Squishy).GetField("canMove", BindingFlags.NonPublic | BindingFlags.Instance);
+		Assert.All(enemies, e => Assert.InRange(System.Math.Abs((float)turn.GetValue(e)), 90, 200));
+		HashSet<Squishy> paused = new HashSet<Squishy>();
 		Text prompt = Label("click");
-		float[] alphas = Enumerable.Range(0, 40).Select(i => { Run("wait 0.1"); return prompt.color.a; }).ToArray();
+		float[] alphas = Enumerable.Range(0, 40).Select(i => {
+			Run("wait 0.1");
+			paused.UnionWith(enemies.Where(e => !(bool)canMove.GetValue(e)));
+			return prompt.color.a;
+		}).ToArray();
 		Assert.NotEqual(tilt, enemies[0].transform.parent.eulerAngles.y);
+		Assert.Equal(4, paused.Count);
 		Assert.True(alphas.Max() > 0.3f && alphas.Distinct().Count() > 5);
 		Assert.Equal("15", Shown("timer"));
 	}
