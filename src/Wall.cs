@@ -63,7 +63,7 @@ public class Wall : MonoBehaviour {
 		g.GetComponent<FlyingWall>().DisableMotion();
 		gameController.HandleSlam ();
 		
-		transform.Translate(damageDown, Space.World);
+		transform.Translate(damageDown * Mathf.Max(0, lives - damage - 1), Space.World);
 	}
 	
 	/// <summary>

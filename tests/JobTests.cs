@@ -113,6 +113,7 @@ public class JobTests : Play {
 		Run("click 360 1270");
 		Run("wait 0.1");
 		Assert.True(Camera.main.backgroundColor.r > background.r);
+		Assert.Equal(-0.08f, top.transform.position.y, 3);
 		Run("wait 1");
 		Assert.False(top.GetComponent<Collider>().enabled);
 		Run("click 360 1270");
