@@ -51,8 +51,8 @@ public class Wall : MonoBehaviour {
 	}
 	
 	private void WarningFlash() {
-		StopCoroutine ("Warn");
-		StartCoroutine (Warmn (true));
+		StopCoroutine ("Warmn");
+		StartCoroutine ("Warmn", true);
 	}
 	
 	public void SpawnOuch() {
@@ -112,12 +112,12 @@ public class Wall : MonoBehaviour {
 		
 		transform.Translate(damageDown * (-damage), Space.World);
 		damage = 0;
-		StopCoroutine ("Warn");
+		StopCoroutine ("Warmn");
 		AudioManager.Instance.PlaceSoundOn (transform, AudioManager.Instance.wallRestored);
 		if (collider != null) {
 			collider.enabled = true;
 		}
-		StartCoroutine (Warmn (false));
+		StartCoroutine ("Warmn", false);
 		return true;
 	}
 	

@@ -96,14 +96,19 @@ namespace UnityEngine {
 		internal bool started;
 
 		// Runs at once up to the first yield, then once a frame after Update.
-		public void StartCoroutine(IEnumerator routine) {
-			Engine.Routine r = new Engine.Routine { owner = this, body = routine };
+		public void StartCoroutine(IEnumerator routine) { Launch(routine, null); }
+		// Starts the coroutine method of that name with its argument; only these stop by name.
+		public void StartCoroutine(string method, object value) {
+			MethodInfo m = GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			Launch((IEnumerator)m.Invoke(this, new[] { value }), method);
+		}
+		void Launch(IEnumerator routine, string name) {
+			Engine.Routine r = new Engine.Routine { owner = this, body = routine, name = name };
 			if (routine.MoveNext() && !r.done) Engine.routines.Add(r);
 		}
-		// Stops the coroutines made by the iterator method of that name.
 		public void StopCoroutine(string method) {
 			foreach (Engine.Routine r in Engine.routines)
-				if (r.owner == this && r.body.GetType().Name.StartsWith("<" + method + ">")) r.done = true;
+				if (r.owner == this && r.name == method) r.done = true;
 		}
 		public void StopAllCoroutines() {
 			foreach (Engine.Routine r in Engine.routines)
@@ -214,6 +219,7 @@ namespace UnityEngine {
 		internal class Routine {
 			internal MonoBehaviour owner;
 			internal IEnumerator body;
+			internal string name;
 			internal bool done;
 		}
 
