@@ -17,7 +17,7 @@ public class AudioManager : MonoBehaviour
     {
         // Only one manager is expected; a second one logs and destroys its GameObject.
         if (_instance != null)
-        { Debug.LogError("There is already another audio manager in the scene! Destroying self"); Destroy(gameObject); }
+        { Debug.LogError("There is already another audio manager in the scene! Destroying self"); Destroy(gameObject); return; }
         _instance = this;
     }
 

@@ -32,7 +32,7 @@ public class DeathBlock : MonoBehaviour
 
     private void OnCollisionEnter(Collision collision)
     {
-        if (!gameObject.CompareTag("Player"))
+        if (!collision.gameObject.CompareTag("Player"))
         {
             transform.eulerAngles = new Vector3(90, transform.eulerAngles.y + 90, 0);
         }
@@ -40,7 +40,7 @@ public class DeathBlock : MonoBehaviour
 
     private void OnCollisionStay(Collision collision)
     {
-        if (!gameObject.CompareTag("Player"))
+        if (!collision.gameObject.CompareTag("Player"))
         {
             // Keeps turning a quarter each physics step while contact lasts.
             transform.eulerAngles = new Vector3(90, transform.eulerAngles.y + 90, 0);  

@@ -119,7 +119,7 @@ public class EnemyManager : MonoBehaviour
 
                 
 
-            } while (sawsAlive < requiredSaws - 1);
+            } while (sawsAlive < requiredSaws);
 
            
 
