@@ -29,10 +29,10 @@ public class AudioManager : MonoBehaviour
         // clip.
         temp.transform.parent = target;
         temp.transform.localPosition = Vector3.zero;
-        AudioSource ass = temp.GetComponent<AudioSource>();
+        AudioSource source = temp.GetComponent<AudioSource>();
 
-        ass.clip = choices[Random.Range(0, choices.Length)];
-        ass.Play();
+        source.clip = choices[Random.Range(0, choices.Length)];
+        source.Play();
 
     }
 }

@@ -137,8 +137,8 @@ public class EnemyManager : MonoBehaviour
 
         if (fully)
         {
-            Wall[] lastSpawnedWallts = FindObjectsOfType<Wall>();
-            foreach (Wall w in lastSpawnedWallts)
+            Wall[] walls = FindObjectsOfType<Wall>();
+            foreach (Wall w in walls)
             {
                 w.HealDamage(false);
             }
@@ -146,7 +146,7 @@ public class EnemyManager : MonoBehaviour
         else
         {
             int iterations = 0;
-            Wall[] lastSpawnedWallts = FindObjectsOfType<Wall>();
+            Wall[] walls = FindObjectsOfType<Wall>();
             bool healed;
 
             // Start wall is random in 0 to 3; the search expects four walls.
@@ -158,8 +158,8 @@ public class EnemyManager : MonoBehaviour
                 iterations++;
                 // Tries a full heal first, stopping at the first wall that reports true, before
                 // falling back to a partial heal.
-                healed = lastSpawnedWallts[k].FullHealDamage(false);
-            } while (!healed && iterations < lastSpawnedWallts.Length);
+                healed = walls[k].FullHealDamage(false);
+            } while (!healed && iterations < walls.Length);
 
             
             if(!healed)
@@ -170,7 +170,7 @@ public class EnemyManager : MonoBehaviour
                 {
                     k = (k + iterations) % 4;
                     iterations++;
-                } while (!lastSpawnedWallts[k].HealDamage(false) && iterations < lastSpawnedWallts.Length);
+                } while (!walls[k].HealDamage(false) && iterations < walls.Length);
             }
            
         }
@@ -181,12 +181,12 @@ public class EnemyManager : MonoBehaviour
 
     public static void RepairAllWalls()
     {
-        Wall[] lastSpawnedWallts = FindObjectsOfType<Wall>();
+        Wall[] walls = FindObjectsOfType<Wall>();
         bool healed;
 
         int k = Mathf.RoundToInt(Mathf.Floor(Random.Range(0, 4)));
 
-            healed = lastSpawnedWallts[k].FullHealDamage(true);
+            healed = walls[k].FullHealDamage(true);
     }
 
     private int SpawnCountFor(int level)

@@ -8,7 +8,7 @@ using System;
 /// "Social" as 0.
 /// </summary>
 public class SocialManager {
-	#region SocialInteface
+	#region SocialInterface
 	private static SocialManager _instance;
     private bool loggedIn = false;
 

@@ -8,7 +8,7 @@ public class Squishy : MonoBehaviour {
 	private Vector3 currentTarget;
     public static float speed = 1f;
 	private bool canMove = true;
-	private float acceleraitonBonus = 0.10f;
+	private float accelerationBonus = 0.10f;
 	private float stunnedPeriod;
 	private float wobbleAmount;
 	private new Collider collider;
@@ -33,7 +33,7 @@ public class Squishy : MonoBehaviour {
 		wobbleAmount = Random.Range(0, Mathf.PI * 2);
 
 		currentTarget = -transform.forward;
-		acceleraitonBonus = 0.10f;
+		accelerationBonus = 0.10f;
 		canMove = true;
 		orientation = 0;
 		addToOrientation = 0;
@@ -69,14 +69,14 @@ public class Squishy : MonoBehaviour {
 		if(canMove) {
 			// While moving, the speed bonus grows and is capped at 0.25. While paused it decays by
 			// 0.25 per second, and it never drops below zero.
-			acceleraitonBonus += (0.01f + acceleraitonBonus * 1.1f) * Time.deltaTime;
-			acceleraitonBonus = Mathf.Min(acceleraitonBonus, 0.25f);
+			accelerationBonus += (0.01f + accelerationBonus * 1.1f) * Time.deltaTime;
+			accelerationBonus = Mathf.Min(accelerationBonus, 0.25f);
 			transform.Translate(-transform.forward * 0.25f * speed * Time.deltaTime);
 		} else {
-			acceleraitonBonus -= 0.25f * Time.deltaTime;
+			accelerationBonus -= 0.25f * Time.deltaTime;
 		}
-		acceleraitonBonus = Mathf.Max(0, acceleraitonBonus);
-		transform.Translate(currentTarget * acceleraitonBonus * Time.deltaTime);
+		accelerationBonus = Mathf.Max(0, accelerationBonus);
+		transform.Translate(currentTarget * accelerationBonus * Time.deltaTime);
 
 		// Keeps the enemy inside the play rectangle and flat on y = 0.
 		transform.position = new Vector3(

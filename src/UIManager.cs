@@ -236,7 +236,7 @@ public class UIManager : MonoBehaviour {
 		socialManagerInterface.SubmitScore (SocialManager.Leaderboard.BEST_SCORE, EnemyManager.enemiesKilled);
 		best.text = "best: " + PlayerPrefs.GetInt ("Score");
 
-		int tempEnemy = PlayerPrefs.GetInt ("Gems", 0) + EnemyManager.enemiesKilled;
+		int gems = PlayerPrefs.GetInt ("Gems", 0) + EnemyManager.enemiesKilled;
 		// Only exact counts unlock these. The "plus" ones below need strictly more, so 15 kills
 		// gives GOT_15 but not GOT_15_PLUS.
 		switch (EnemyManager.enemiesKilled) {
@@ -253,11 +253,11 @@ public class UIManager : MonoBehaviour {
 				SocialManager.Instance.GetAchievement (SocialManager.Achievement.GOT_90_PLUS);
 			}
 		}
-		enemyCount.text = tempEnemy.ToString ();
+		enemyCount.text = gems.ToString ();
 		// Set after the count text, because preferredWidth depends on it. The icon sits left of
 		// the count, measured from the right edge: halfWidth - textWidth - iconWidth/5.
 		enemyIcon.rectTransform.localPosition = new Vector3 (bounds.rect.width / 2 - enemyCount.preferredWidth - enemyIcon.preferredWidth / 5, enemyIcon.rectTransform.localPosition.y, 0);
-		PlayerPrefs.SetInt ("Gems", tempEnemy);
+		PlayerPrefs.SetInt ("Gems", gems);
 		
 		PlayerPrefs.Save ();
 		gameOverTime = 0;

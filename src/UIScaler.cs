@@ -45,18 +45,18 @@ public class UIScaler : MonoBehaviour {
 
 		// Portrait pushes the walls 0.005 viewport outward and landscape pulls them inward. xLimit
 		// is 0.02 in portrait and 0.01 in landscape; yLimit is 0.98 or 0.99.
-		float xRF = IsPortrait ? 0.005f : -0.005f;
-		float yTF = 0.985f;
+		float outset = IsPortrait ? 0.005f : -0.005f;
+		float highEdge = 0.985f;
 
-		float zMid = 0.5f;
-		float yBF = 0.015f;
+		float middle = 0.5f;
+		float lowEdge = 0.015f;
 
-		xLimit = yBF + xRF;
-		yLimit = yTF - xRF;
+		xLimit = lowEdge + outset;
+		yLimit = highEdge - outset;
 
 		//Top
 		GameObject top = Instantiate (nearSide) as GameObject;
-		top.transform.position = c.ViewportToWorldPoint (new Vector3 (zMid, yTF + xRF, 0));
+		top.transform.position = c.ViewportToWorldPoint (new Vector3 (middle, highEdge + outset, 0));
 		top.transform.eulerAngles = new Vector3 (0, 90, 0);
 
 		// Translate works in local space, but the only rotation is about y, so this moves the
@@ -70,7 +70,7 @@ public class UIScaler : MonoBehaviour {
 
 		//Bottom
 		GameObject bottom = Instantiate (farSide) as GameObject;
-		bottom.transform.position = c.ViewportToWorldPoint (new Vector3 (zMid, yBF - xRF, 0));
+		bottom.transform.position = c.ViewportToWorldPoint (new Vector3 (middle, lowEdge - outset, 0));
 		bottom.transform.eulerAngles = new Vector3 (0, 90, 0);
 
 		bottom.transform.Translate (Vector2.down);
@@ -81,7 +81,7 @@ public class UIScaler : MonoBehaviour {
 
 		//Right
 		GameObject right = Instantiate (farSide) as GameObject;
-		right.transform.position = c.ViewportToWorldPoint (new Vector3 (yTF - xRF, zMid, 0));
+		right.transform.position = c.ViewportToWorldPoint (new Vector3 (highEdge - outset, middle, 0));
 		right.transform.Translate (Vector2.down);
 		// On wide screens the side walls are held within x = ±5. The overlays below are not
 		// clamped.
@@ -92,7 +92,7 @@ public class UIScaler : MonoBehaviour {
 
 		//Left
 		GameObject left = Instantiate (nearSide) as GameObject;
-		left.transform.position = c.ViewportToWorldPoint (new Vector3 (yBF + xRF, zMid, 0));
+		left.transform.position = c.ViewportToWorldPoint (new Vector3 (lowEdge + outset, middle, 0));
 		left.transform.Translate (Vector2.down);
 		left.transform.position = new Vector3 (Mathf.Max (left.transform.position.x, -5), left.transform.position.y, left.transform.position.z);
 		left.transform.parent = tBounds;
@@ -101,26 +101,26 @@ public class UIScaler : MonoBehaviour {
 		//Backgrounds
 		//Right
 		GameObject rightBG = Instantiate (farSideOverlay) as GameObject;
-		rightBG.transform.position = c.ViewportToWorldPoint (new Vector3 (yTF - xRF, zMid, 0));
+		rightBG.transform.position = c.ViewportToWorldPoint (new Vector3 (highEdge - outset, middle, 0));
 		rightBG.transform.Translate (Vector2.down);
 		rightBG.transform.parent = tBounds;
 		
 		//Left
 		GameObject leftBG = Instantiate (nearSideOverlay) as GameObject;
-		leftBG.transform.position = c.ViewportToWorldPoint (new Vector3 (yBF + xRF, zMid, 0));
+		leftBG.transform.position = c.ViewportToWorldPoint (new Vector3 (lowEdge + outset, middle, 0));
 		leftBG.transform.Translate (Vector2.down);
 		leftBG.transform.parent = tBounds;
 		
 		//Top
 		GameObject topBG = Instantiate (nearSideOverlay) as GameObject;
-		topBG.transform.position = c.ViewportToWorldPoint (new Vector3 (zMid, yTF + xRF, 0));
+		topBG.transform.position = c.ViewportToWorldPoint (new Vector3 (middle, highEdge + outset, 0));
 		topBG.transform.eulerAngles = new Vector3 (0, 90, 0);
 		topBG.transform.Translate (Vector2.down);
 		topBG.transform.parent = tBounds;
 		
 		//Bottom
 		GameObject bottomBG = Instantiate (farSideOverlay) as GameObject;
-		bottomBG.transform.position = c.ViewportToWorldPoint (new Vector3 (zMid, yBF - xRF, 0));
+		bottomBG.transform.position = c.ViewportToWorldPoint (new Vector3 (middle, lowEdge - outset, 0));
 		bottomBG.transform.eulerAngles = new Vector3 (0, 90, 0);
 		bottomBG.transform.Translate (Vector2.down);
 		bottomBG.transform.parent = tBounds;

@@ -51,8 +51,8 @@ public class Wall : MonoBehaviour {
 	}
 	
 	private void WarningFlash() {
-		StopCoroutine ("Warmn");
-		StartCoroutine ("Warmn", true);
+		StopCoroutine ("Flash");
+		StartCoroutine ("Flash", true);
 	}
 	
 	public void SpawnOuch() {
@@ -70,7 +70,7 @@ public class Wall : MonoBehaviour {
 	/// 0.8 s colour animation. When dying, the collider goes off in the last 0.3 s. When restoring,
 	/// the collider is forced on every frame.
 	/// </summary>
-	public IEnumerator Warmn(bool die = true) {
+	public IEnumerator Flash(bool die = true) {
 		float time = 0.8f;
 		Color cached;
 		if (die) {
@@ -112,12 +112,12 @@ public class Wall : MonoBehaviour {
 		
 		transform.Translate(damageDown * (-damage), Space.World);
 		damage = 0;
-		StopCoroutine ("Warmn");
+		StopCoroutine ("Flash");
 		AudioManager.Instance.PlaceSoundOn (transform, AudioManager.Instance.wallRestored);
 		if (collider != null) {
 			collider.enabled = true;
 		}
-		StartCoroutine ("Warmn", false);
+		StartCoroutine ("Flash", false);
 		return true;
 	}
 	
