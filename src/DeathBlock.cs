@@ -15,7 +15,7 @@ public class DeathBlock : MonoBehaviour
         transform.parent = null;
         // Keeps the 90-degree tilt and turns the heading by a random 0 to 3 quarter turns, since
         // the int overload of Random.Range excludes 4.
-        transform.eulerAngles = new Vector3(90 , transform.eulerAngles.y + 90f * (Mathf.Floor(Random.Range(0, 4)))  , 0);
+        transform.eulerAngles = new Vector3(90 , transform.eulerAngles.y + 90f * Random.Range(0, 4)  , 0);
         transform.position = UIScaler.FindSpaceInBounds(avoidPlayer: true, extraLarge: true);
         transform.position = new Vector3(transform.position.x, 0.1f, transform.position.z );
 

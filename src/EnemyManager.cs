@@ -150,7 +150,7 @@ public class EnemyManager : MonoBehaviour
             bool healed;
 
             // Start wall is random in 0 to 3; the search expects four walls.
-            int k = Mathf.RoundToInt(Mathf.Floor(Random.Range(0, 4)));
+            int k = Random.Range(0, 4);
             
             do
             {
@@ -165,7 +165,7 @@ public class EnemyManager : MonoBehaviour
             if(!healed)
             {
                 iterations = 0;
-                k = Mathf.RoundToInt(Mathf.Floor(Random.Range(0, 4)));
+                k = Random.Range(0, 4);
                 do
                 {
                     k = (k + iterations) % 4;
@@ -182,11 +182,10 @@ public class EnemyManager : MonoBehaviour
     public static void RepairAllWalls()
     {
         Wall[] walls = FindObjectsOfType<Wall>();
-        bool healed;
 
-        int k = Mathf.RoundToInt(Mathf.Floor(Random.Range(0, 4)));
+        int k = Random.Range(0, 4);
 
-            healed = walls[k].FullHealDamage(true);
+        walls[k].FullHealDamage(true);
     }
 
     private int SpawnCountFor(int level)

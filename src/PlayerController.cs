@@ -370,9 +370,7 @@ public class PlayerController : MonoBehaviour {
 		moving = true;
 		UIManager.started = true;
 		lineAlpha = 1;
-		Vector3 directionCoords = new Vector3(Mathf.Cos(angle) * 9, Mathf.Sin(angle) * 9, 0);
-
-		targetPosition = new Vector3(directionCoords.x, directionCoords.y, 0);
+		targetPosition = new Vector3(Mathf.Cos(angle) * 9, Mathf.Sin(angle) * 9, 0);
 		line.SetPosition(1, targetPosition);
 		// Launch speed grows with the dash count. With speed 3 and acceleration 1, the first dash
 		// is 9 * 3 * 1^1.3 = 27 units per second, and the second is about 27 * 2.46 = 66.5.

@@ -9,8 +9,7 @@ public class PowerUp : MonoBehaviour
 
     private void Start()
     {
-        Squishy squishy = GetComponent<Squishy>();
-        squishy.wobbleRate += 2;
+        GetComponent<Squishy>().wobbleRate += 2;
         oldMaterial = GetComponent<Renderer>().material;
         GetComponent<Renderer>().material = invincible;
         gameObject.tag = "PowerUp";
@@ -24,7 +23,7 @@ public class PowerUp : MonoBehaviour
 
         // The rotation turns only RGB, so alpha stays; at 160 degrees per second on every axis the
         // hue keeps cycling.
-        newColor = rotation * (Vector4)newColor;
+        newColor = rotation * newColor;
         // Written 25% toward black, so the glow stays darker than the raw colour.
         invincible.color = Color.Lerp(newColor, Color.black, 0.25f);
     }

@@ -93,10 +93,10 @@ public class Squishy : MonoBehaviour {
 	void Shocked() {
 	}
 	private void RecalculateIdeal() {
-		addToOrientation = Random.Range(100, 200) * (Mathf.Floor(Random.Range(0, 2) * 2) - 1);
-		if(Mathf.Ceil(Random.Range(0, 2)) == 1) {
+		addToOrientation = Random.Range(100, 200) * (Random.Range(0, 2) * 2 - 1);
+		if(Random.Range(0, 2) == 1) {
 			orientation += 14 * Mathf.Clamp(Mathf.Sin(wobbleAmount % (Mathf.PI * 2)) * 1.2f, -1, 1);
-			wobbleAmount = Mathf.Ceil(Random.Range(0, 2)) == 0.04f ? 0.08f : Mathf.PI;
+			wobbleAmount = Random.Range(0, 2) == 0.04f ? 0.08f : Mathf.PI;
 		}
 	}
 	private void Wobble() {

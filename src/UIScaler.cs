@@ -38,8 +38,7 @@ public class UIScaler : MonoBehaviour {
 
 	private void RecomputeBounds() {
 		// All wall pieces are parented under this new unnamed object.
-		GameObject bounds = new GameObject();
-		Transform tBounds = bounds.transform;
+		Transform tBounds = new GameObject().transform;
 
 		bool IsPortrait = (Screen.height > Screen.width);
 
@@ -55,7 +54,7 @@ public class UIScaler : MonoBehaviour {
 		yLimit = highEdge - outset;
 
 		//Top
-		GameObject top = Instantiate (nearSide) as GameObject;
+		GameObject top = Instantiate (nearSide);
 		top.transform.position = c.ViewportToWorldPoint (new Vector3 (middle, highEdge + outset, 0));
 		top.transform.eulerAngles = new Vector3 (0, 90, 0);
 
@@ -69,7 +68,7 @@ public class UIScaler : MonoBehaviour {
 		topRect = top.transform.position;
 
 		//Bottom
-		GameObject bottom = Instantiate (farSide) as GameObject;
+		GameObject bottom = Instantiate (farSide);
 		bottom.transform.position = c.ViewportToWorldPoint (new Vector3 (middle, lowEdge - outset, 0));
 		bottom.transform.eulerAngles = new Vector3 (0, 90, 0);
 
@@ -80,7 +79,7 @@ public class UIScaler : MonoBehaviour {
 		bottomRect = bottom.transform.position;
 
 		//Right
-		GameObject right = Instantiate (farSide) as GameObject;
+		GameObject right = Instantiate (farSide);
 		right.transform.position = c.ViewportToWorldPoint (new Vector3 (highEdge - outset, middle, 0));
 		right.transform.Translate (Vector2.down);
 		// On wide screens the side walls are held within x = ±5. The overlays below are not
@@ -91,7 +90,7 @@ public class UIScaler : MonoBehaviour {
 		rightRect = right.transform.position;
 
 		//Left
-		GameObject left = Instantiate (nearSide) as GameObject;
+		GameObject left = Instantiate (nearSide);
 		left.transform.position = c.ViewportToWorldPoint (new Vector3 (lowEdge + outset, middle, 0));
 		left.transform.Translate (Vector2.down);
 		left.transform.position = new Vector3 (Mathf.Max (left.transform.position.x, -5), left.transform.position.y, left.transform.position.z);
@@ -100,26 +99,26 @@ public class UIScaler : MonoBehaviour {
 
 		//Backgrounds
 		//Right
-		GameObject rightBG = Instantiate (farSideOverlay) as GameObject;
+		GameObject rightBG = Instantiate (farSideOverlay);
 		rightBG.transform.position = c.ViewportToWorldPoint (new Vector3 (highEdge - outset, middle, 0));
 		rightBG.transform.Translate (Vector2.down);
 		rightBG.transform.parent = tBounds;
 		
 		//Left
-		GameObject leftBG = Instantiate (nearSideOverlay) as GameObject;
+		GameObject leftBG = Instantiate (nearSideOverlay);
 		leftBG.transform.position = c.ViewportToWorldPoint (new Vector3 (lowEdge + outset, middle, 0));
 		leftBG.transform.Translate (Vector2.down);
 		leftBG.transform.parent = tBounds;
 		
 		//Top
-		GameObject topBG = Instantiate (nearSideOverlay) as GameObject;
+		GameObject topBG = Instantiate (nearSideOverlay);
 		topBG.transform.position = c.ViewportToWorldPoint (new Vector3 (middle, highEdge + outset, 0));
 		topBG.transform.eulerAngles = new Vector3 (0, 90, 0);
 		topBG.transform.Translate (Vector2.down);
 		topBG.transform.parent = tBounds;
 		
 		//Bottom
-		GameObject bottomBG = Instantiate (farSideOverlay) as GameObject;
+		GameObject bottomBG = Instantiate (farSideOverlay);
 		bottomBG.transform.position = c.ViewportToWorldPoint (new Vector3 (middle, lowEdge - outset, 0));
 		bottomBG.transform.eulerAngles = new Vector3 (0, 90, 0);
 		bottomBG.transform.Translate (Vector2.down);

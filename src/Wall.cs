@@ -35,14 +35,14 @@ public class Wall : MonoBehaviour {
 	}
 
 	private void SpawnFrag() {
-		GameObject g = Instantiate (gameController.GetFragReference ()) as GameObject;
+		GameObject g = Instantiate (gameController.GetFragReference ());
 		g.transform.rotation = transform.rotation;
 		g.transform.position = transform.position;
 		g.transform.position = new Vector3 (g.transform.position.x, 0.25f, g.transform.position.z);
 		g.GetComponent<Renderer>().material.color = GetComponent<Renderer>().material.color;
 		
 		// Damage 1 of 2 gives t = 0.5, midway. Full damage gives the background colour.
-		GetComponent<Renderer>().material.color = Color.Lerp(gameController.GetBackgroundColor(), gameController.GetForegroundColor(), 1 - (float)damage / (float)lives);
+		GetComponent<Renderer>().material.color = Color.Lerp(gameController.GetBackgroundColor(), gameController.GetForegroundColor(), 1 - (float)damage / lives);
 		transform.Translate(damageDown, Space.World);
 		
 		if (damage >= lives) {
@@ -56,7 +56,7 @@ public class Wall : MonoBehaviour {
 	}
 	
 	public void SpawnOuch() {
-		GameObject g = Instantiate (gameController.GetFragReference ()) as GameObject;
+		GameObject g = Instantiate (gameController.GetFragReference ());
 		g.transform.rotation = transform.rotation;
 		g.transform.position = transform.position;
 		g.transform.position = new Vector3 (g.transform.position.x, 0.25f, g.transform.position.z);
@@ -75,7 +75,7 @@ public class Wall : MonoBehaviour {
 		Color cached;
 		if (die) {
 			// 1/lives = 0.5, the same colour as a one-hit wall.
-			cached = Color.Lerp(gameController.GetBackgroundColor(), gameController.GetForegroundColor(), (float) 1 / lives);
+			cached = Color.Lerp(gameController.GetBackgroundColor(), gameController.GetForegroundColor(), 1f / lives);
 		} else {
 			cached = Color.white;
 		}
