@@ -11,7 +11,7 @@ public class GameController : MonoBehaviour
 
     public float shakeRemaining; 
     private float shakeDivisor = 6;
-    private float amountToSubtract;
+    private float shakeTime;
     private float flashAmt;
     private Vector3 targetPosition;
     private UIManager ui;
@@ -33,7 +33,7 @@ public class GameController : MonoBehaviour
     {
         if(shakeRemaining > 0)
         {
-            amountToSubtract += Time.deltaTime;
+            shakeTime += Time.deltaTime;
 
             // Halving every frame, then subtracting deltaTime, makes the shake die out within a
             // few frames; the clamp keeps it at or above 0.
@@ -43,12 +43,12 @@ public class GameController : MonoBehaviour
 
             // Random.Range(s, -s) gives jitter in [-s, s], divided by 6 and added to an offset
             // scaled by the remaining shake.
-            camObject.transform.position = new Vector3(targetPosition.x * shakeRemaining + Random.Range((shakeRemaining), -shakeRemaining) / shakeDivisor,
+            camObject.transform.position = new Vector3(targetPosition.x * shakeRemaining + Random.Range(shakeRemaining, -shakeRemaining) / shakeDivisor,
                 targetPosition.y,
-                targetPosition.z * shakeRemaining + Random.Range((shakeRemaining), -shakeRemaining) / shakeDivisor);
+                targetPosition.z * shakeRemaining + Random.Range(shakeRemaining, -shakeRemaining) / shakeDivisor);
 
             // The factor grows each frame, so the target drifts ever faster toward straight up.
-            targetPosition = Vector3.Lerp(targetPosition, Vector3.up, amountToSubtract * 0.01f);
+            targetPosition = Vector3.Lerp(targetPosition, Vector3.up, shakeTime * 0.01f);
             if (shakeRemaining <= 0)
             {
                 // Recentres x and z once the shake ends.
@@ -86,7 +86,7 @@ public class GameController : MonoBehaviour
 
     public void ShakeCamera(float angle, float intensity)
     {
-        amountToSubtract = 0;
+        shakeTime = 0;
         shakeRemaining = intensity;
 
         float amt = 0.25f;

@@ -264,7 +264,7 @@ public class UIManager : MonoBehaviour {
 	}
 
 	public void DisplayCombo(int amt) {
-		combo.text = (amt) + "x combo!";
+		combo.text = amt + "x combo!";
 		comboTimer = 0.85f;
         EnemyManager.RepairWalls(false);
         wallTimer = 1.6f;
@@ -273,7 +273,7 @@ public class UIManager : MonoBehaviour {
         // Level 1 shows no banner and adds no time.
         if (amt > 1)
         {
-            level.text = "Level " + (amt);
+            level.text = "Level " + amt;
             levelDisplay = 0;
             AddSecond();
             wallTimer2 = 1.6f;
