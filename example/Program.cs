@@ -115,7 +115,7 @@ public static class Scene {
 
 		GameObject canvasObject = new GameObject("UI", typeof(RectTransform));
 		Transform canvas = canvasObject.transform;
-		((RectTransform)canvas).rect = new Rect { width = Screen.width, height = Screen.height };
+		((RectTransform)canvas).rect = new Rect { width = Screen.width };
 		UIManager ui = canvasObject.AddComponent<UIManager>();
 		ui.text = Ui<Text>(canvas, "timer", "15");
 		ui.click = Ui<Text>(canvas, "click", "tap to start");

@@ -131,7 +131,7 @@ namespace UnityEngine {
 	}
 
 	public struct Rect {
-		public float width, height;
+		public float width;
 	}
 
 	public class RectTransform : Transform {
