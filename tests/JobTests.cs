@@ -260,7 +260,7 @@ public class JobTests : Play {
 		Run("wait 2");
 		Assert.Equal("best: 5", Shown("best"));
 		Process game = Process.Start(new ProcessStartInfo("dotnet", typeof(Program).Assembly.Location) { RedirectStandardInput = true, RedirectStandardOutput = true });
-		game.StandardInput.Write("click 360 1270\nwait 0.3\nclick 360 10\nclick 360 1270\nwait 1\nclick 360 1270\nwait 2\nlook\n");
+		game.StandardInput.Write(string.Join("\n", flyAway) + "\nwait 2\nlook\n");
 		game.StandardInput.Close();
 		string shown = game.StandardOutput.ReadToEnd();
 		game.WaitForExit();

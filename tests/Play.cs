@@ -60,13 +60,9 @@ public class Play : IDisposable {
 
 	/// <summary>Dashes up, breaks the top wall with a two-dash slam once the start's shake is over, then
 	/// dashes out through it.</summary>
+	protected static readonly string[] flyAway = { "click 360 1270", "wait 0.3", "click 360 10", "click 360 1270", "wait 1", "click 360 1270" };
 	protected static void FlyAway() {
-		Run("click 360 1270");
-		Run("wait 0.3");
-		Run("click 360 10");
-		Run("click 360 1270");
-		Run("wait 1");
-		Run("click 360 1270");
+		foreach (string command in flyAway) Run(command);
 		Run("wait 0.4");
 	}
 
